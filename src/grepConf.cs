@@ -94,7 +94,16 @@ namespace iExec
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Built from the same fields that == compares, so equal settings hash alike.
+            int hash = HashCode.Combine(this.pathFilter, this.textFilter);
+            if (this.files != null)
+            {
+                foreach (string file in this.files)
+                {
+                    hash = HashCode.Combine(hash, file);
+                }
+            }
+            return hash;
         }
         public static bool operator ==(grepConf a, grepConf b)
         {
@@ -148,8 +157,8 @@ namespace iExec
 
         public bool fileFilterOk(string filepath)
         {
-            // An empty filter passes every path.
-            if (this.pathFilter == string.Empty)
+            // An empty or unset filter passes every path.
+            if (string.IsNullOrEmpty(this.pathFilter))
             {
                 return true;
             }

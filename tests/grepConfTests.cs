@@ -86,6 +86,7 @@ namespace iExec.Tests
 
             Assert.True(a == b);
             Assert.True(a.Equals(b));
+            Assert.Equal(a.GetHashCode(), b.GetHashCode());
             Assert.False(a.Equals("src"));
             Assert.False(a.Equals(null));
         }
@@ -110,6 +111,7 @@ namespace iExec.Tests
 
         [Theory]
         [InlineData("", false, "notes.md", true)]
+        [InlineData(null, false, "notes.md", true)]
         [InlineData(".cs", false, @"C:\Src\A.CS", true)]
         [InlineData(".cs", false, "readme.txt", false)]
         [InlineData(@"\.CS$", true, @"c:\src\a.cs", true)]
