@@ -69,8 +69,7 @@ namespace iExec
             if (src.files != null)
             {
                 // A new array is made so edits to one conf's list do not show in the other.
-                int i1 = src.files.Length;
-                this.files = new string[i1];
+                this.files = new string[src.files.Length];
                 src.files.CopyTo(this.files, 0);
             }
             else
@@ -79,13 +78,13 @@ namespace iExec
             }
         }
 
-        public override bool Equals(object o1)
+        public override bool Equals(object obj)
         {
             try
             {
                 // A non-grepConf argument throws on the cast and yields false; a null argument
                 // reaches == and yields false.
-                return this == (grepConf)o1;
+                return this == (grepConf)obj;
             }
             catch
             {
